@@ -1,0 +1,7 @@
+using UnityEngine;
+
+//战斗中的兵力
+public class HeroHealth : MonoBehaviour {
+
+	public int currentHp;
+}

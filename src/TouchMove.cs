@@ -1,0 +1,5 @@
+using UnityEngine.UI;
+
+//可点击的控件
+public class TouchMove : Button {
+}
