@@ -32,8 +32,6 @@ public class ConfigData {
 		new EnemyData() { id = "srz1", Name = "石人部落", relationshipValue = 50, heros = new List<DotData>() {
 			new DotData() { X = 1, Y = 2, data = GetEHero("srza") },
 			new DotData() { X = 2, Y = 3, data = GetEHero("srzb") } } },
-		new EnemyData() { id = "ylz1", Name = "野狼部落", relationshipValue = 30, heros = new List<DotData>() {
-			new DotData() { X = 1, Y = 1, data = GetEHero("srza") } } },
 	};
 
 	//神兽
