@@ -76,7 +76,6 @@ namespace UnityEngine {
 			Engine.objects.Add(this);
 		}
 
-		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy {
 			get { return active && !destroyed && !asset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
