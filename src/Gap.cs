@@ -13,6 +13,7 @@ public class Gap:MonoBehaviour{
         if (_timer<0)
         {
             callback();
+            Destroy(gameObject);
         }
 	}
 }

@@ -196,7 +196,7 @@ public class Util
 		if (File.Exists(Application.persistentDataPath + "\\papertribe"))
 		{
 			BinaryFormatter bf = new BinaryFormatter();
-			FileStream file = File.Open(Application.persistentDataPath + "\\papertribe", FileMode.Open);
+			using FileStream file = File.Open(Application.persistentDataPath + "\\papertribe", FileMode.Open);
 			PlayerData save = (PlayerData)bf.Deserialize(file);
 			file.Close();
 			data = save;

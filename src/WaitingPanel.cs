@@ -31,7 +31,7 @@ public class WaitingPanel : PanelBase
 
     public override void Init(object d)
     {
-        base.Init(data);
+        base.Init(d);
         var eData = d as WaitingData;
         data = eData;
         nameTxt.text = eData.Name;

@@ -342,6 +342,7 @@ public class GameTests : IDisposable {
 		Assert.Equal(0, two);
 		Program.Run(2);
 		Assert.NotEqual(0, two);
+		Assert.Equal(1, one);
 		Console.SetOut(console);
 		Assert.Contains("♪ gap\n", sound.ToString());
 	}
