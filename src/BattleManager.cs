@@ -241,14 +241,14 @@ public partial class BattleManager : MonoBehaviour {
 				num = meCurrentHp;
 			}
 			meCurrentHp -= num;
-			meBar.fillAmount = (float) meCurrentHp / (float) meTotalHp;
+			meBar.fillAmount = (float) meCurrentHp / meTotalHp;
 			meHpTxt.text = meCurrentHp + "/" + meTotalHp;
 		} else {
 			if (eCurrentHp - num <= 0) {
 				num = eCurrentHp;
 			}
 			eCurrentHp -= num;
-			eBar.fillAmount = (float)eCurrentHp / (float)eTotleHp;
+			eBar.fillAmount = (float)eCurrentHp / eTotleHp;
 			eHpTxt.text = eCurrentHp + "/" + eTotleHp;
 		}
 	}
@@ -538,25 +538,25 @@ public partial class BattleManager : MonoBehaviour {
 		if (eData.isBoss) {
 			//解锁下一强敌
 			if (GameManager.GetBoss(eData.lv + 1) != null) {
-				bool exit = false;
+				bool exists = false;
 				foreach (BossData d in GameManager.data.boss) {
 					if (d.lv == eData.lv + 1) {
-						exit = true;
+						exists = true;
 					}
 				}
-				if (!exit) {
+				if (!exists) {
 					GameManager.data.boss.Add(GameManager.GetBoss(eData.lv + 1));
 					resStr += "解锁新神兽【" + GameManager.GetBoss(eData.lv + 1).Name + "】";
 				}
 			}
 			if (GameManager.GetBoss(eData.lv + 2) != null) {
-				bool exit = false;
+				bool exists = false;
 				foreach (BossData d in GameManager.data.boss) {
 					if (d.lv == eData.lv + 2) {
-						exit = true;
+						exists = true;
 					}
 				}
-				if (!exit) {
+				if (!exists) {
 					GameManager.data.boss.Add(GameManager.GetBoss(eData.lv + 2));
 					resStr += "解锁新神兽【" + GameManager.GetBoss(eData.lv + 2).Name + "】";
 				}
