@@ -197,9 +197,8 @@ public class Util
 		{
 			BinaryFormatter bf = new BinaryFormatter();
 			using FileStream file = File.Open(Application.persistentDataPath + "\\papertribe", FileMode.Open);
-			PlayerData save = (PlayerData)bf.Deserialize(file);
+			data = (PlayerData)bf.Deserialize(file);
 			file.Close();
-			data = save;
 		}
 		else
 		{

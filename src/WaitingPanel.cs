@@ -32,10 +32,9 @@ public class WaitingPanel : PanelBase
     public override void Init(object d)
     {
         base.Init(d);
-        var eData = d as WaitingData;
-        data = eData;
-        nameTxt.text = eData.Name;
-        contentTxt.text = eData.content;
+        data = d as WaitingData;
+        nameTxt.text = data.Name;
+        contentTxt.text = data.content;
         isStart = true;
     }
 }
