@@ -142,26 +142,26 @@ public class Util
 	//获取建筑数据
 	public static BuildingData GetBuildingData(string id, int lv, string name = "")
 	{
-		BuildingDetailData _db = ConfigData.GetBuildingUpData(id, lv);
+		BuildingDetailData _detail = ConfigData.GetBuildingUpData(id, lv);
 		var _bd = new BuildingData
 		{
-			introduction = _db.thisIntro,
-			NextFunc = _db.nextIntro,
-			nextLevelCostCoin = _db.nCoin,
-			nextLevelCostFood = _db.nFood,
-			nextLevelCostMeat = _db.nMeat,
-			nextNeedPeople = _db.nPeople,
-			nextNeedXdl = _db.nXdl,
-			rewardCoin = _db.oCoin,
-			rewardFood = _db.oFood,
-			rewardMeat = _db.oMeat,
+			introduction = _detail.thisIntro,
+			NextFunc = _detail.nextIntro,
+			nextLevelCostCoin = _detail.nCoin,
+			nextLevelCostFood = _detail.nFood,
+			nextLevelCostMeat = _detail.nMeat,
+			nextNeedPeople = _detail.nPeople,
+			nextNeedXdl = _detail.nXdl,
+			rewardCoin = _detail.oCoin,
+			rewardFood = _detail.oFood,
+			rewardMeat = _detail.oMeat,
 			isLock = true,
 			id = id,
 			Lv = lv,
 			Name = name,
-			shortIntro = _db.shortIntro,
-			funcIntro = _db.funcIntro,
-			func = _db.funStr
+			shortIntro = _detail.shortIntro,
+			funcIntro = _detail.funcIntro,
+			func = _detail.funStr
 		};
 		return _bd;
 	}
